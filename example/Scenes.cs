@@ -1,0 +1,225 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// The scenes and prefabs that the game loads by name, built as Unity would load them, with blank
+/// placeholder art. A script's public fields here are its inspector values.
+/// </summary>
+public static class Scenes
+{
+	const int Controls = 8, Environment = 11;
+
+	public static void Register()
+	{
+		LayerMask.names["Default"] = 0;
+		LayerMask.names["Controls"] = Controls;
+		LayerMask.names["Environment"] = Environment;
+		LayerMask.names["NoAutoturn"] = 12;
+		Engine.SceneBuilder = Build;
+		Prefabs();
+	}
+
+	/// <summary>The one helper: an object at a place, under a parent, with components.</summary>
+	static GameObject Make(string name, float x, float y, GameObject parent, params Type[] components)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent.transform;
+		go.transform.localPosition = new Vector3(x, y, 0);
+		foreach (Type type in components) go.AddComponent(type);
+		return go;
+	}
+
+	static GameObject Box(this GameObject go, float width, float height, bool trigger = false, string tag = null, int layer = 0)
+	{
+		BoxCollider box = go.GetComponent<BoxCollider>() ?? go.AddComponent<BoxCollider>();
+		box.size = new Vector3(width, height, 2);
+		box.isTrigger = trigger;
+		go.layer = layer;
+		if (tag != null) go.tag = tag;
+		return go;
+	}
+
+	static GameObject Set<T>(this GameObject go, Action<T> inspector) where T : Component
+	{
+		inspector(go.GetComponent<T>() ?? go.AddComponent<T>());
+		return go;
+	}
+
+	static GameObject Body(this GameObject go, bool kinematic = false, bool gravity = true)
+	{
+		return go.Set<Rigidbody>(r => { r.isKinematic = kinematic; r.useGravity = gravity; r.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation; });
+	}
+
+	/// <summary>A child named Mesh with a renderer, which Things take for their visible part.</summary>
+	static GameObject Mesh(this GameObject go)
+	{
+		Make("Mesh", 0, 0, go, typeof(Renderer));
+		return go;
+	}
+
+	static AudioClip[] Clips()
+	{
+		return new[] { Resources.Load("Sounds/silence") as AudioClip };
+	}
+
+	static void Sounds(Thing thing)
+	{
+		thing.becomeVisibleSounds = thing.playerCollisionSounds = thing.environmentCollisionSounds = thing.whateverSounds = Clips();
+	}
+
+	static void Build(string name)
+	{
+		switch (name)
+		{
+			case "startup":
+				Camera(0, 0, 10);
+				Make("Startup", 0, 0, null, typeof(Startup));
+				break;
+			case "intro":
+				GameObject introCamera = Camera(0, 0, 12, typeof(MenuCamera));
+				Make("Focus_Splash", 0, 0, null);
+				Make("Focus_Copyright", 40, 0, null);
+				Make("Intro", 0, 0, null).Set<Intro>(i => i.camera = introCamera.GetComponent<Camera>());
+				break;
+			case "main_menu":
+				MainMenu();
+				break;
+			case "world_1-1_intro":
+				Level("World 1-1", 1, "world_1-2_intro", typeof(LevelScript));
+				break;
+			case "world_1-2_intro":
+				Level("World 1-2", 2, "world_1-3_intro", typeof(LevelScriptDelivery));
+				break;
+			case "world_1-3_intro":
+				Level("World 1-3", 3, "world_1-4_intro", typeof(LevelScriptChase));
+				break;
+			case "world_1-4_intro":
+				Level("World 1-4", 4, "world_1-5_intro", typeof(LevelScript));
+				break;
+			case "world_1-5_intro":
+				Level("World 1-5", 5, "", typeof(LevelScript));
+				break;
+			case "survival_1":
+				Level("Survival", 6, "", typeof(LevelScriptSurvival));
+				break;
+		}
+	}
+
+	static GameObject Camera(float x, float y, float z, params Type[] components)
+	{
+		GameObject cam = Make("MainCamera", x, y, null, components).Set<Camera>(c => { });
+		cam.tag = "MainCamera";
+		cam.transform.position = new Vector3(x, y, z);
+		cam.transform.LookAt(new Vector3(x, y, 0));
+		return cam;
+	}
+
+	/// <summary>Each screen's focus, 100 apart, with its buttons on layer 8 in a grid that the camera sees.</summary>
+	static void MainMenu()
+	{
+		GameObject cam = Camera(0, 0, 40, typeof(MenuCamera));
+		Make("MainMenu", 0, 0, null).Set<MainMenu>(m => m.camera = cam.GetComponent<Camera>());
+		string[][] screens =
+		{
+			new[] { "Focus_Home", "Home_Story", "Home_Survival", "Home_Controls", "Home_Options", "Home_Share", "Home_Rate", "Home_Leaderboards", "Home_Achievements", "Home_Quit" },
+			new[] { "Focus_Story", "Story_World_1-1", "Story_World_1-2", "Story_World_1-3", "Story_World_1-4", "Story_World_1-5", "Story_Back" },
+			new[] { "Focus_Controls", "Controls_Back" },
+			new[] { "Focus_Options", "Options_Stats", "Options_Reset", "Options_Back" },
+			new[] { "Focus_Share", "Share_FB", "Share_Twitter", "Share_G+", "Share_Back" },
+			new[] { "Focus_Stats", "Stats_Back" },
+			new[] { "Focus_Reset", "Reset_Yes", "Reset_No" },
+		};
+		for (int s = 0; s < screens.Length; s++)
+		{
+			GameObject focus = Make(screens[s][0], s * 100, 0, null);
+			for (int b = 1; b < screens[s].Length; b++)
+			{
+				Make(screens[s][b], 20 - (b - 1) % 3 * 20, 12 - (b - 1) / 3 * 12, focus).Box(10, 6, true, null, Controls);
+			}
+		}
+	}
+
+	static GameObject Level(string world, int stage, string nextScene, Type levelType)
+	{
+		Player();
+		LevelCamera();
+		Make("Ground", -50, -0.5f, null).Box(140, 1, false, "Environment", Environment);
+		Make("Wall", 20.5f, 3, null).Box(1, 6, false, "Environment", Environment);
+		GameObject level = Make("Level", 0, 0, null, levelType).Set<LevelScript>(l =>
+		{
+			l.worldName = world;
+			l.stage = stage;
+			l.nextScene = nextScene;
+			l.startingWeapon = 1;
+			l.startPositionX = 0;
+			l.endPositionX = -100;
+		});
+		if (levelType == typeof(LevelScript))
+		{
+			Make("FinishArea", -100, 1, null, typeof(FinishArea)).Box(2, 4, true);
+		}
+		return level;
+	}
+
+	static void Player()
+	{
+		GameObject player = Make("Player", 0, 0.8f, null).Box(0.6f, 1.6f).Body();
+		player.tag = "Player";
+		player.transform.GetComponent<BoxCollider>().size = new Vector3(0.6f, 1.6f, 0.6f);
+		player.Set<Animation>(a =>
+		{
+			foreach (string clip in new[] { "horst_shoot", "horst_hurt", "horst_land", "horst_idle", "horst_crawl", "horst_die" }) a.AddClip(clip, 0.5f);
+			for (int i = 1; i <= 3; i++)
+			{
+				a.AddClip("horst_walk_" + i, 1);
+				a.AddClip("horst_jump_" + i, 0.5f);
+				a.AddClip("horst_fall_" + i, 1);
+			}
+		});
+		Make("spine", 0, 0, Make("hips", 0, 0, Make("root", 0, 0, Make("Horst_Armature", 0, 0, player))));
+		Make("PlayerHead", 0, 0.6f, player, typeof(PlayerHead)).GetComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.4f);
+		player.Set<Player>(p => p.jumpSounds = p.hurtSounds = p.shootSounds = p.brakeSounds = p.deathSounds = p.happySounds = p.eatingSounds = p.cryingSounds = p.turnSounds = Clips());
+	}
+
+	/// <summary>The level camera, with the controls in front of it: Jumping left, Targeting right, Braking along the bottom.</summary>
+	static void LevelCamera()
+	{
+		GameObject cam = Camera(0, 2.4f, 7.5f, typeof(InGameCam), typeof(HUD), typeof(PauseMenu), typeof(AbilityMenu), typeof(DeathScreenMenu), typeof(FinishScreenMenu), typeof(Screenshot), typeof(ShowFPS));
+		cam.Set<InGameCam>(c => c.follow = true);
+		cam.Set<FinishScreenMenu>(f => f.timeUntilDisplay = 0);
+		cam.Set<Screenshot>(s => s.folder = Path.Combine(Application.persistentDataPath, "Screenshots"));
+		Make("Newspaper", 0, 0, cam).Set<Animation>(a => { a.AddClip("NewspaperShow", 0.5f); a.AddClip("NewspaperHide", 0.5f); });
+		Make("Jumping", 0.5f, 0.1f, cam).Box(1, 1, true, null, Controls).transform.localPosition = new Vector3(-0.5f, 0.12f, 1);
+		Make("Targeting", -0.5f, 0.1f, cam).Box(1, 1, true, null, Controls).transform.localPosition = new Vector3(0.5f, 0.12f, 1);
+		Make("Braking", 0, -0.45f, cam).Box(2, 0.25f, true, null, Controls).transform.localPosition = new Vector3(0, -0.45f, 0.9f);
+		foreach (string control in new[] { "Jumping", "Targeting", "Braking" }) cam.transform.FindChild(control).GetComponent<BoxCollider>().size = new Vector3(control == "Braking" ? 2 : 1, control == "Braking" ? 0.25f : 1, 0.01f);
+	}
+
+	static void Prefabs()
+	{
+		string[] effects = { "GlowGood", "GlowBad", "SparklyGood", "SparklyBad", "SplatterSmall", "PaperPieces", "ParcelPieces", "GlassPieces", "MailboxPieces", "Smoke", "SidewalkParts", "RetroBlockParts", "TurnVortexHorst" };
+		foreach (string effect in effects)
+		{
+			Engine.Prefab("Effects/" + effect, () => Make(effect, 0, 0, null, typeof(ParticleEffect)));
+		}
+		Engine.Prefab("Effects/Splatter1", () =>
+		{
+			GameObject splatter = Make("Splatter1", 0, 0, null).Set<Animation>(a => { a.AddClip("splat_1", 0.5f); a.AddClip("splat_2", 0.6f); });
+			Make("Splat1", 0, 0, splatter, typeof(Renderer));
+			return splatter.Set<SplatterEffect>(s => s.sounds = Clips());
+		});
+		Engine.Prefab("MainObjects/Onomatopoeia", () => Make("Onomatopoeia", 0, 0, null, typeof(TextMesh), typeof(Onomatopoeia)));
+		Engine.Prefab("MainObjects/Weapons/Letter", () => Weapon("Letter", true).Set<WeaponLetter>(w => { Sounds(w); w.flyingSounds = Clips(); }));
+		Engine.Prefab("MainObjects/Weapons/Parcel", () => Weapon("Parcel", false).Set<WeaponParcel>(Sounds));
+		Engine.Prefab("MainObjects/Weapons/Glass", () => Weapon("Glass", true).Set<WeaponGlass>(Sounds));
+	}
+
+	static GameObject Weapon(string name, bool gravity)
+	{
+		GameObject weapon = Make(name, 0, 0, null).Box(0.3f, 0.3f).Body(false, gravity).Mesh();
+		weapon.tag = "Weapon";
+		weapon.GetComponent<BoxCollider>().size = Vector3.one * 0.3f;
+		return weapon;
+	}
+}

@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs the example's host with its own saved-game folder and keeps what the engine prints.
+/// </summary>
+public class Game : IDisposable
+{
+	public readonly List<string> Output = new List<string>();
+	public readonly string DataPath = Path.Combine(Path.GetTempPath(), "runner-test-" + Guid.NewGuid());
+	public Host Host;
+
+	public Game()
+	{
+		Application.persistentDataPath = DataPath;
+		Engine.Print = Output.Add;
+		Host = new Host();
+	}
+
+	/// <summary>A later launch with the same saved data.</summary>
+	public void Relaunch()
+	{
+		Output.Clear();
+		Host = new Host();
+	}
+
+	public Game Run(params string[] commands)
+	{
+		foreach (string command in commands) Host.Run(command);
+		return this;
+	}
+
+	public GameData Data { get { return GameLogicObject.globalGameScript.GameData; } }
+
+	public bool Shows(string text) { return Engine.DrawList.Any(c => c.text != null && c.text.Contains(text)); }
+
+	public bool Printed(string text) { return Output.Any(l => l.Contains(text)); }
+
+	public T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+
+	/// <summary>From a fresh launch through startup and intro to the main menu.</summary>
+	public Game ToMainMenu()
+	{
+		return Run("frames 80", "press Never!", "frames 70", "click 400 240", "frames 250", "click 400 240", "frames 70", "click 400 240", "frames 80");
+	}
+
+	/// <summary>From the main menu into a story world, played until the level has loaded and started.</summary>
+	public Game ToWorld(int world)
+	{
+		return Run("tap Home_Story", "frames 100", "tap Story_World_1-" + world, "frames 60");
+	}
+
+	public void Dispose()
+	{
+		Engine.Print = Console.WriteLine;
+		if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
+	}
+}
