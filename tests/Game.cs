@@ -45,15 +45,24 @@ public class Game : IDisposable
 	public T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
 	/// <summary>From a fresh launch through startup and intro to the main menu.</summary>
-	public Game ToMainMenu()
+	public Game ToMainMenu(string answer = "Never!")
 	{
-		return Run("frames 80", "press Never!", "frames 70", "click 400 240", "frames 250", "click 400 240", "frames 70", "click 400 240", "frames 80");
+		return Run("frames 80", "press " + answer, "frames 70", "click 400 240", "frames 250", "click 400 240", "frames 70", "click 400 240", "frames 80");
 	}
+
+	/// <summary>Taps each 3D menu button in turn, waiting until the camera has reached the next screen.</summary>
+	public Game Tap(params string[] buttons)
+	{
+		foreach (string button in buttons) Run("tap " + button, "frames 120");
+		return this;
+	}
+
+	public string Focus { get { return Find<MenuCamera>("MainCamera").FocusGameObject.name; } }
 
 	/// <summary>From the main menu into a story world, played until the level has loaded and started.</summary>
 	public Game ToWorld(int world)
 	{
-		return Run("tap Home_Story", "frames 100", "tap Story_World_1-" + world, "frames 60");
+		return Tap("Home_Story", "Story_World_1-" + world);
 	}
 
 	public void Dispose()
