@@ -86,22 +86,35 @@ public static class Scenes
 				MainMenu();
 				break;
 			case "world_1-1_intro":
-				Level("World 1-1", 1, "world_1-2_intro", typeof(LevelScript));
+				Level("World 1-1", 1, "world_1-2_intro", typeof(LevelScript), 45);
 				break;
 			case "world_1-2_intro":
-				Level("World 1-2", 2, "world_1-3_intro", typeof(LevelScriptDelivery));
+				Level("World 1-2", 2, "world_1-3_intro", typeof(LevelScriptDelivery), 20).Set<LevelScriptDelivery>(l => l.deliveryGoal = 4);
+				Mailbox(7);
+				Mailbox(14);
 				break;
 			case "world_1-3_intro":
-				Level("World 1-3", 3, "world_1-4_intro", typeof(LevelScriptChase));
+				GameObject between = Make("FloatBetweener", 0, 0, null, typeof(FloatBetweener));
+				Level("World 1-3", 3, "world_1-4_intro", typeof(LevelScriptChase), 10).Set<LevelScriptChase>(l =>
+				{
+					l.focusObject = between.Set<FloatBetweener>(f => f.object1 = GameObject.Find("Player"));
+					l.chasingObjectPrefab = Chaser();
+				});
 				break;
 			case "world_1-4_intro":
-				Level("World 1-4", 4, "world_1-5_intro", typeof(LevelScript));
+				Level("World 1-4", 4, "world_1-5_intro", typeof(LevelScript), 10);
 				break;
 			case "world_1-5_intro":
-				Level("World 1-5", 5, "", typeof(LevelScript));
+				Level("World 1-5", 5, "", typeof(LevelScript), 10);
 				break;
 			case "survival_1":
-				Level("Survival", 6, "", typeof(LevelScriptSurvival));
+				Level("Survival", 6, "", typeof(LevelScriptSurvival), 0).Set<LevelScriptSurvival>(l =>
+				{
+					l.tileSet1 = l.tileSet2 = new[] { Tile("Tile") };
+					l.tileSet3 = new[] { Engine.Prefab("Survival/Hole", () => Make("Hole", 0, 0, null)) };
+					l.chillaxTile = l.startTile = l.tileSet1[0];
+					l.startingDirection = Direction.right;
+				});
 				break;
 		}
 	}
@@ -140,24 +153,30 @@ public static class Scenes
 		}
 	}
 
-	static GameObject Level(string world, int stage, string nextScene, Type levelType)
+	/// <summary>The player walks toward +x, turns at the wall and walks back to the finish at -10.</summary>
+	static GameObject Level(string world, int stage, string nextScene, Type levelType, float wallX)
 	{
 		Player();
 		LevelCamera();
-		Make("Ground", -50, -0.5f, null).Box(140, 1, false, "Environment", Environment);
-		Make("Wall", 20.5f, 3, null).Box(1, 6, false, "Environment", Environment);
+		if (wallX > 0)
+		{
+			Make("Ground", 0, -0.5f, null).Box(100, 1, false, "Environment", Environment).GetComponent<BoxCollider>().size = new Vector3(100, 1, 4);
+			Make("Wall", wallX + 0.5f, 3, null).Box(1, 6, false, "Environment", Environment);
+		}
 		GameObject level = Make("Level", 0, 0, null, levelType).Set<LevelScript>(l =>
 		{
 			l.worldName = world;
 			l.stage = stage;
 			l.nextScene = nextScene;
 			l.startingWeapon = 1;
-			l.startPositionX = 0;
-			l.endPositionX = -100;
+			l.startingDirection = Direction.left;
+			l.endPositionX = -10;
+			l.reportAchievementID = "ACHIEVEMENT_ID_" + world.ToUpper().Replace(' ', '_');
+			l.leaderboardID = "LEADERBOARD_ID_" + world.ToUpper().Replace(' ', '_');
 		});
 		if (levelType == typeof(LevelScript))
 		{
-			Make("FinishArea", -100, 1, null, typeof(FinishArea)).Box(2, 4, true);
+			Make("FinishArea", -10, 1, null, typeof(FinishArea)).Box(2, 4, true);
 		}
 		return level;
 	}
@@ -185,7 +204,7 @@ public static class Scenes
 	/// <summary>The level camera, with the controls in front of it: Jumping left, Targeting right, Braking along the bottom.</summary>
 	static void LevelCamera()
 	{
-		GameObject cam = Camera(0, 2.4f, 7.5f, typeof(InGameCam), typeof(HUD), typeof(PauseMenu), typeof(AbilityMenu), typeof(DeathScreenMenu), typeof(FinishScreenMenu), typeof(Screenshot), typeof(ShowFPS));
+		GameObject cam = Camera(3.5f, 2.4f, 7.5f, typeof(InGameCam), typeof(HUD), typeof(PauseMenu), typeof(AbilityMenu), typeof(DeathScreenMenu), typeof(FinishScreenMenu), typeof(Screenshot), typeof(ShowFPS));
 		cam.Set<InGameCam>(c => c.follow = true);
 		cam.Set<FinishScreenMenu>(f => f.timeUntilDisplay = 0);
 		cam.Set<Screenshot>(s => s.folder = Path.Combine(Application.persistentDataPath, "Screenshots"));
@@ -194,6 +213,37 @@ public static class Scenes
 		Make("Targeting", -0.5f, 0.1f, cam).Box(1, 1, true, null, Controls).transform.localPosition = new Vector3(0.5f, 0.12f, 1);
 		Make("Braking", 0, -0.45f, cam).Box(2, 0.25f, true, null, Controls).transform.localPosition = new Vector3(0, -0.45f, 0.9f);
 		foreach (string control in new[] { "Jumping", "Targeting", "Braking" }) cam.transform.FindChild(control).GetComponent<BoxCollider>().size = new Vector3(control == "Braking" ? 2 : 1, control == "Braking" ? 0.25f : 1, 0.01f);
+	}
+
+	/// <summary>A mailbox behind the player's path, with a tall hitbox on it that catches letters.</summary>
+	static void Mailbox(float x)
+	{
+		GameObject mailbox = Make("Mailbox", x, 0.75f, null).Box(1, 1.5f).Mesh().Set<Rigidbody>(r => { r.isKinematic = true; r.constraints = RigidbodyConstraints.FreezePositionZ; });
+		mailbox.transform.position = new Vector3(x, 0.75f, -1.5f);
+		mailbox.Set<Mailbox>(Sounds);
+		GameObject hitbox = Make("Hitbox", 0, 2.25f, mailbox).Box(3, 6, true).Set<Hitbox>(h => h.thingObject = mailbox);
+		hitbox.transform.localPosition = new Vector3(0, 2.25f, 1.5f);
+	}
+
+	static GameObject Chaser()
+	{
+		return Engine.Prefab("Chase/RollingEnemy", () => Make("RollingEnemy", 0, 0, null).Box(1.5f, 1.5f).Body().Mesh().Set<RollingEnemy>(r =>
+		{
+			Sounds(r);
+			r.updateOffscreen = true;
+			r.timeBetweenEnvironmentCollisions = 0.5f;
+		}));
+	}
+
+	/// <summary>A survival tile: ground 5 wide whose top is 2.2 above the tile's origin.</summary>
+	static GameObject Tile(string name)
+	{
+		return Engine.Prefab("Survival/" + name, () =>
+		{
+			GameObject tile = Make(name, 0, 0, null).Box(5, 2.8f, false, "Environment", Environment);
+			tile.GetComponent<BoxCollider>().center = new Vector3(0, 0.8f, 0);
+			return tile;
+		});
 	}
 
 	static void Prefabs()
@@ -209,9 +259,14 @@ public static class Scenes
 			Make("Splat1", 0, 0, splatter, typeof(Renderer));
 			return splatter.Set<SplatterEffect>(s => s.sounds = Clips());
 		});
-		Engine.Prefab("MainObjects/Onomatopoeia", () => Make("Onomatopoeia", 0, 0, null, typeof(TextMesh), typeof(Onomatopoeia)));
-		Engine.Prefab("MainObjects/Weapons/Letter", () => Weapon("Letter", true).Set<WeaponLetter>(w => { Sounds(w); w.flyingSounds = Clips(); }));
-		Engine.Prefab("MainObjects/Weapons/Parcel", () => Weapon("Parcel", false).Set<WeaponParcel>(Sounds));
+		Engine.Prefab("MainObjects/Onomatopoeia", () =>
+		{
+			GameObject text = Make("Onomatopoeia", 0, 0, null, typeof(TextMesh), typeof(Onomatopoeia));
+			text.transform.localScale = Vector3.one * 0.05f;
+			return text;
+		});
+		Engine.Prefab("MainObjects/Weapons/Letter", () => Weapon("Letter", true).Set<WeaponLetter>(w => { Sounds(w); w.flyingSounds = Clips(); w.speed = 1.2f; }));
+		Engine.Prefab("MainObjects/Weapons/Parcel", () => Weapon("Parcel", false).Set<WeaponParcel>(w => { Sounds(w); w.speed = 1.2f; }));
 		Engine.Prefab("MainObjects/Weapons/Glass", () => Weapon("Glass", true).Set<WeaponGlass>(Sounds));
 	}
 

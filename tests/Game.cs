@@ -62,7 +62,7 @@ public class Game : IDisposable
 	/// <summary>From the main menu into a story world, played until the level has loaded and started.</summary>
 	public Game ToWorld(int world)
 	{
-		return Tap("Home_Story", "Story_World_1-" + world);
+		return Tap("Home_Story").Run("tap Story_World_1-" + world, "frames 30");
 	}
 
 	public void Dispose()
