@@ -227,7 +227,7 @@ public static class Scenes
 
 	static GameObject Chaser()
 	{
-		return Engine.Prefab("Chase/RollingEnemy", () => Make("RollingEnemy", 0, 0, null).Box(1.5f, 1.5f).Body().Mesh().Set<RollingEnemy>(r =>
+		return Engine.Prefab("Chase/RollingEnemy", () => Make("RollingEnemy", 0, 0, null).Box(1.5f, 1.5f).Body().Mesh().Set<Rigidbody>(r => r.mass = 40).Set<RollingEnemy>(r =>
 		{
 			Sounds(r);
 			r.updateOffscreen = true;

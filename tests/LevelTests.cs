@@ -121,3 +121,62 @@ public class LevelTests
 		}
 	}
 }
+
+public class LevelKindTests
+{
+	static Player Player { get { return GameObject.Find("Player").GetComponent<Player>(); } }
+
+	[Fact]
+	public void LettersIntoMailboxesCountAndAFullMailboxFliesOffAndTheGoalFinishes()
+	{
+		using (Game game = new Game())
+		{
+			game.ToMainMenu().ToWorld(2).Run("frames 30", "tap Targeting", "frames 60");
+			Assert.True(game.Shows("1 of 4 delivered"));
+			game.Run("frames 30", "tap Targeting", "frames 60", "tap Targeting", "frames 60");
+			Assert.True(game.Shows("3 of 4 delivered"));
+			game.Run("frames 120");
+			Assert.Equal(1, game.Data.Stats["Mailboxes destroyed"]);
+			game.Run("tap Targeting", "frames 200");
+			Assert.True(game.Shows("Yeah! You've beaten"));
+		}
+	}
+
+	[Fact]
+	public void ChaserAppearsBehindAndRollsThePlayerToPulp()
+	{
+		using (Game game = new Game())
+		{
+			game.ToMainMenu().ToWorld(3).Run("frames 60");
+			GameObject chaser = GameObject.Find("RollingEnemy(Clone)");
+			Assert.True(chaser.transform.position.x < Player.transform.position.x);
+			Assert.Equal("FloatBetweener", Camera.main.GetComponent<InGameCam>().target.name);
+			game.Run("frames 900");
+			Assert.True(Player.Dead);
+			Assert.True(game.Shows("You've been rolled to pulp!"));
+			game.Run("press Try Again", "frames 5");
+			Assert.True(GameObject.Find("RollingEnemy(Clone)").transform.position.x < Player.transform.position.x - 5);
+		}
+	}
+
+	[Fact]
+	public void SurvivalLaysTilesRaisesDifficultyAndFallingEndsIt()
+	{
+		using (Game game = new Game())
+		{
+			game.ToMainMenu();
+			game.Data.RaiseStageTo(3);
+			game.Data.IsSocialUser = true;
+			game.Tap("Home_Survival").Run("press OK", "frames 70").Tap("Home_Survival").Run("frames 600");
+			LevelScriptSurvival level = GameObject.Find("Level").GetComponent<LevelScriptSurvival>();
+			Assert.True(level.difficulty > 1);
+			Assert.NotNull(GameObject.Find("Tile(Clone)"));
+			Player.transform.position = new Vector3(Player.transform.position.x, -20, 0);
+			game.Run("frames 150");
+			Assert.True(game.Shows("You fell into the bottomless abyss that is your life."));
+			Assert.Equal(1, game.Data.TimesDiedInSurvivalMode);
+			game.Run("press Try Again", "frames 2");
+			Assert.Equal(2, game.Output.FindAll(l => l == "LoadLevel survival_1").Count);
+		}
+	}
+}

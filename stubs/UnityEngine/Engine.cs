@@ -101,10 +101,10 @@ namespace UnityEngine
 				try
 				{
 					Broadcast("FixedUpdate");
+					RunStarts();
 					Physics.Step(Time.fixedDeltaTime);
 				}
 				finally { Time.inFixedStep = false; }
-				RunStarts();
 			}
 			Broadcast("Update");
 			foreach (Coroutine c in coroutines.ToArray())
