@@ -27,6 +27,7 @@ public class Game : IDisposable
 	public void Relaunch()
 	{
 		Output.Clear();
+		Application.persistentDataPath = DataPath;
 		Host = new Host();
 	}
 
@@ -41,6 +42,19 @@ public class Game : IDisposable
 	public bool Shows(string text) { return Engine.DrawList.Any(c => c.text != null && c.text.Contains(text)); }
 
 	public bool Printed(string text) { return Output.Any(l => l.Contains(text)); }
+
+	/// <summary>The clip of the music source that is playing.</summary>
+	public string Music
+	{
+		get
+		{
+			foreach (AudioSource source in GameObject.Find("GlobalGameScript").GetComponents(typeof(AudioSource)))
+			{
+				if (source.isPlaying) return source.clip.name;
+			}
+			return null;
+		}
+	}
 
 	public T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 

@@ -143,6 +143,33 @@ public class LevelKindTests
 	}
 
 	[Fact]
+	public void PointsPastNextLevelXPRaiseTheLevelAndTheChosenAbilityUntilTheCap()
+	{
+		using (Game game = new Game())
+		{
+			game.ToMainMenu();
+			game.Data.XP = 99;
+			game.ToWorld(2).Run("frames 30", "tap Targeting", "frames 60");
+			Assert.Equal(2, game.Data.Level);
+			Assert.Equal(1, game.Data.AbilityPointsToSpend);
+			game.Run("frames 120");
+			Assert.True(game.Shows("1 ability points left"));
+			game.Run("key Escape", "frames 30");
+			Assert.False(game.Shows("In-Depth Information for Nerds"));
+			game.Run("press Jump", "frames 5");
+			Assert.Equal(2, game.Data.JumpForce);
+			Assert.Equal(0, game.Data.AbilityPointsToSpend);
+			Assert.False(game.Shows("ability points left"));
+			Assert.Equal(1, Time.timeScale);
+			game.Data.Level = 7;
+			game.Data.XP = 10000;
+			game.Run("frames 30", "tap Targeting", "frames 60");
+			Assert.Equal(7, game.Data.Level);
+			Assert.Equal(0, game.Data.AbilityPointsToSpend);
+		}
+	}
+
+	[Fact]
 	public void ChaserAppearsBehindAndRollsThePlayerToPulp()
 	{
 		using (Game game = new Game())

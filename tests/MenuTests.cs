@@ -12,6 +12,7 @@ public class MenuTests
 			Assert.True(game.Shows("Do you want to sign in"));
 			game.Run("frames 40", "press Yes!");
 			Assert.True(game.Shows("Wonderful!"));
+			Assert.True(game.Find<AudioSource>("GlobalGameScript_SoundPlayer_Good").isPlaying);
 			Assert.True(game.Data.IsSocialUser);
 			game.Run("click 400 240");
 			Assert.True(game.Shows("Wonderful!"));
@@ -155,6 +156,48 @@ public class MainMenuTests
 			Assert.Equal(0, game.Data.XP);
 			Assert.Empty(game.Data.Stats);
 			Assert.True(game.Data.StartUpComplete);
+		}
+	}
+}
+
+public class SavedGameTests
+{
+	[Fact]
+	public void ALaterLaunchSeesWhatTheFirstSavedOnTheStatsScreen()
+	{
+		using (Game game = new Game())
+		{
+			game.ToMainMenu().ToWorld(4).Run("key Space", "frames 60");
+			game.Data.XP = 150;
+			game.Data.Level = 2;
+			game.Data.RaiseStageTo(3);
+			game.Data.TopSpeed = 2;
+			game.Relaunch();
+			game.Run("frames 2", "frames 250", "click 400 240", "frames 70", "click 400 240", "frames 80").Tap("Home_Options", "Options_Stats").Run("frames 240");
+			Assert.True(game.Shows("Experience Points (XP): 150"));
+			Assert.True(game.Shows("Level: 2"));
+			Assert.True(game.Shows("Next Level-Up at 400 XP"));
+			Assert.True(game.Shows("Times jumped: 1"));
+			Assert.True(game.Shows("Time played: 00:0"));
+			Assert.Equal(3, game.Data.Stage);
+			Assert.Equal(2, game.Data.TopSpeed);
+			Assert.True(game.Data.StartUpComplete);
+		}
+	}
+
+	[Fact]
+	public void MusicFollowsTheScreensAndPausesWithTheLevel()
+	{
+		using (Game game = new Game())
+		{
+			game.ToMainMenu();
+			Assert.Equal("Sounds/Music/mainMenu", game.Music);
+			game.ToWorld(4).Run("frames 30");
+			Assert.Equal("Sounds/Music/horstTheme", game.Music);
+			game.Run("key Escape", "frames 30");
+			Assert.Equal("Sounds/silence", game.Music);
+			game.Run("press Continue", "frames 30");
+			Assert.Equal("Sounds/Music/horstTheme", game.Music);
 		}
 	}
 }
