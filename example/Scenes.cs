@@ -87,6 +87,7 @@ public static class Scenes
 				break;
 			case "world_1-1_intro":
 				Level("World 1-1", 1, "world_1-2_intro", typeof(LevelScript), 45);
+				World11();
 				break;
 			case "world_1-2_intro":
 				Level("World 1-2", 2, "world_1-3_intro", typeof(LevelScriptDelivery), 20).Set<LevelScriptDelivery>(l => l.deliveryGoal = 4);
@@ -98,7 +99,7 @@ public static class Scenes
 				Level("World 1-3", 3, "world_1-4_intro", typeof(LevelScriptChase), 10).Set<LevelScriptChase>(l =>
 				{
 					l.focusObject = between.Set<FloatBetweener>(f => f.object1 = GameObject.Find("Player"));
-					l.chasingObjectPrefab = Chaser();
+					l.chasingObjectPrefab = Resources.Load("Chase/RollingEnemy") as GameObject;
 				});
 				break;
 			case "world_1-4_intro":
@@ -110,8 +111,8 @@ public static class Scenes
 			case "survival_1":
 				Level("Survival", 6, "", typeof(LevelScriptSurvival), 0).Set<LevelScriptSurvival>(l =>
 				{
-					l.tileSet1 = l.tileSet2 = new[] { Tile("Tile") };
-					l.tileSet3 = new[] { Engine.Prefab("Survival/Hole", () => Make("Hole", 0, 0, null)) };
+					l.tileSet1 = l.tileSet2 = new[] { Resources.Load("Survival/Tile") as GameObject };
+					l.tileSet3 = new[] { Resources.Load("Survival/Hole") as GameObject };
 					l.chillaxTile = l.startTile = l.tileSet1[0];
 					l.startingDirection = Direction.right;
 				});
@@ -215,6 +216,78 @@ public static class Scenes
 		foreach (string control in new[] { "Jumping", "Targeting", "Braking" }) cam.transform.FindChild(control).GetComponent<BoxCollider>().size = new Vector3(control == "Braking" ? 2 : 1, control == "Braking" ? 0.25f : 1, 0.01f);
 	}
 
+	/// <summary>
+	/// The level things along world 1-1, in the order the player meets them on his way to +x; a
+	/// direction pickup sends him back, and a gap with the killzone lies before the finish.
+	/// </summary>
+	static void World11()
+	{
+		Make("Hint", 2, 1, null).Box(6, 3, true).Set<DisplayTutorial>(t =>
+		{
+			t.tutorialText = "Hold the left side to jump!";
+			t.tutorialImage = Resources.Load("Textures/GUI/tap_icon") as Texture;
+			t.imageWidthPercent = t.imageHeightPercent = 20;
+		});
+		Make("StageOneSign", 3, 2.5f, null, typeof(Renderer)).Set<StageDependendExistence>(e => e.removeAfterStage = 1);
+		Make("Insert", 3, 1, null, typeof(Insert));
+		Pickup<PickupDepositBottle>("DepositBottle", 6, 0.5f);
+		Pickup<PickupEnergy>("Energy", 8, 0.5f);
+		GameObject panel = Make("Panel", 12, 3, null, typeof(PanelEffect));
+		panel.Set<PanelEffect>(p => p.paperPlane = Make("PaperPlane", 0, 0, panel, typeof(Renderer)));
+		SpawnPoint(26, true);
+		Enemy<Enemy>("Enemy", 16).Set<Enemy>(e => e.speed = 1);
+		Make("RandomPosition", 18, 4, null, typeof(Renderer)).Set<RandomPosition>(r => { r.rangeX = r.rangeY = 1; r.frequency = 0.5f; });
+		Enemy<Rat>("Rat", 19).Set<Rat>(r => r.jumping = true);
+		Make("Particles", 22, 3, null, typeof(Renderer), typeof(RenderQueue));
+		Enemy<Jumper>("Jumper", 22);
+		Make("PlayerDetector", 25, 1, null).Set<PlayerDetector>(d => d.DetectionRadius = 2);
+		Pickup<PickupWeapon>("WeaponParcel", 27, 0.5f).Set<PickupWeapon>(p => p.weapon = 2);
+		Pickup<PickupDepressingNewspaper>("DepressingNewspaper", 28.5f, 0.5f).Set<PickupDepressingNewspaper>(p => p.depressTime = 2);
+		Make("Spikes", 30, 0.25f, null).Box(1, 0.5f, true).Mesh().Set<Spikes>(Sounds);
+		GameObject block = Make("RetroBlock", 34, 3, null).Box(1, 1).Mesh().Set<RetroBlock>(b => { Sounds(b); b.dropObjectPrefab = Resources.Load("Pickups/Bottle") as GameObject; });
+		Make("RetroBlockHitZone", 0, -0.65f, block, typeof(RetroBlockHitZone)).Box(0.9f, 0.3f, true);
+		Make("Hitbox", 0, 0, block).Box(1.2f, 1.2f, true).Set<Hitbox>(h => h.thingObject = block);
+		GameObject target = Make("PlatformTarget", 36, 4, null);
+		Make("MovingPlatform", 36, 2, null, typeof(Renderer)).Box(2, 0.3f, false, "Environment", Environment).Body(true).Set<MovingPlatform>(m => { m.targetEmpty = target; m.waitTime = 0.5f; });
+		Make("RotatingPlatform", 38, 2, null, typeof(Renderer), typeof(RotatingPlatform));
+		Make("RotatingPlatformPingPong", 40, 2, null, typeof(Renderer), typeof(RotatingPlatformPingPong));
+		foreach (string platform in new[] { "MovingPlatform", "PlatformTarget", "RotatingPlatform", "RotatingPlatformPingPong" })
+		{
+			Vector3 p = GameObject.Find(platform).transform.position;
+			GameObject.Find(platform).transform.position = new Vector3(p.x, p.y, -3);
+		}
+		SpawnPoint(41, false);
+		Pickup<PickupDirection>("Direction", 43, 0.5f);
+		Pickup<PickupSpeedup>("Speedup", -2, 0.5f).Set<PickupSpeedup>(p => p.direction = Direction.right);
+		GameObject.Find("Ground").transform.position = new Vector3(22.9f, -0.5f, 0);
+		GameObject.Find("Ground").GetComponent<BoxCollider>().size = new Vector3(54.2f, 1, 4);
+		Make("GroundBehindGap", -28.1f, -0.5f, null).Box(43.8f, 1, false, "Environment", Environment);
+		Make("Killzone", -5.2f, -0.9f, null).Box(2, 1).Mesh().Set<Killzone>(k => { k.updateOffscreen = true; k.timeBetweenPlayerCollisions = 1; });
+	}
+
+	static GameObject Pickup<T>(string name, float x, float y) where T : Pickup
+	{
+		return Make(name, x, y, null).Box(0.6f, 0.6f, true).Mesh().Set<T>(p => { });
+	}
+
+	static GameObject Enemy<T>(string name, float x) where T : Enemy
+	{
+		GameObject enemy = Make(name, x, 0.4f, null).Box(0.8f, 0.8f).Body().Mesh().Set<T>(e => { });
+		Make("Hitbox", 0, 0, enemy).Box(1.2f, 1.2f, true).Set<Hitbox>(h => h.thingObject = enemy);
+		return enemy;
+	}
+
+	/// <summary>
+	/// A spawn point just beyond the view's far edge ahead: its trigger lies 13 behind it, where the
+	/// player stands when the point is between 1 and 4 units outside the camera's view.
+	/// </summary>
+	static void SpawnPoint(float x, bool respawn)
+	{
+		GameObject point = Make(respawn ? "SpawnPoint" : "SpawnPointOnce", x, 0.5f, null).Box(3, 3, true).Set<SpawnPoint>(p => { p.objectToSpawn = Resources.Load("Pickups/Bottle") as GameObject; p.respawn = respawn; });
+		point.tag = "SpawnPoint";
+		point.GetComponent<BoxCollider>().center = new Vector3(-13, 0, 0);
+	}
+
 	/// <summary>A mailbox behind the player's path, with a tall hitbox on it that catches letters.</summary>
 	static void Mailbox(float x)
 	{
@@ -227,23 +300,20 @@ public static class Scenes
 
 	static GameObject Chaser()
 	{
-		return Engine.Prefab("Chase/RollingEnemy", () => Make("RollingEnemy", 0, 0, null).Box(1.5f, 1.5f).Body().Mesh().Set<Rigidbody>(r => r.mass = 40).Set<RollingEnemy>(r =>
+		return Make("RollingEnemy", 0, 0, null).Box(1.5f, 1.5f).Body().Mesh().Set<Rigidbody>(r => r.mass = 40).Set<RollingEnemy>(r =>
 		{
 			Sounds(r);
 			r.updateOffscreen = true;
 			r.timeBetweenEnvironmentCollisions = 0.5f;
-		}));
+		});
 	}
 
 	/// <summary>A survival tile: ground 5 wide whose top is 2.2 above the tile's origin.</summary>
-	static GameObject Tile(string name)
+	static GameObject Tile()
 	{
-		return Engine.Prefab("Survival/" + name, () =>
-		{
-			GameObject tile = Make(name, 0, 0, null).Box(5, 2.8f, false, "Environment", Environment);
-			tile.GetComponent<BoxCollider>().center = new Vector3(0, 0.8f, 0);
-			return tile;
-		});
+		GameObject tile = Make("Tile", 0, 0, null).Box(5, 2.8f, false, "Environment", Environment);
+		tile.GetComponent<BoxCollider>().center = new Vector3(0, 0.8f, 0);
+		return tile;
 	}
 
 	static void Prefabs()
@@ -259,6 +329,10 @@ public static class Scenes
 			Make("Splat1", 0, 0, splatter, typeof(Renderer));
 			return splatter.Set<SplatterEffect>(s => s.sounds = Clips());
 		});
+		Engine.Prefab("Pickups/Bottle", () => Pickup<PickupDepositBottle>("Bottle", 0, 0));
+		Engine.Prefab("Chase/RollingEnemy", Chaser);
+		Engine.Prefab("Survival/Tile", Tile);
+		Engine.Prefab("Survival/Hole", () => Make("Hole", 0, 0, null));
 		Engine.Prefab("MainObjects/Onomatopoeia", () =>
 		{
 			GameObject text = Make("Onomatopoeia", 0, 0, null, typeof(TextMesh), typeof(Onomatopoeia));
