@@ -191,9 +191,8 @@ public class LevelKindTests
 	{
 		using (Game game = new Game())
 		{
-			game.ToMainMenu();
+			game.ToMainMenu("Yes!");
 			game.Data.RaiseStageTo(3);
-			game.Data.IsSocialUser = true;
 			game.Tap("Home_Survival").Run("press OK", "frames 70").Tap("Home_Survival").Run("frames 600");
 			LevelScriptSurvival level = GameObject.Find("Level").GetComponent<LevelScriptSurvival>();
 			Assert.True(level.difficulty > 1);
@@ -202,6 +201,8 @@ public class LevelKindTests
 			game.Run("frames 150");
 			Assert.True(game.Shows("You fell into the bottomless abyss that is your life."));
 			Assert.Equal(1, game.Data.TimesDiedInSurvivalMode);
+			Assert.True(game.Printed("Social: IncrementAchievement ACHIEVEMENT_ID_DIED_50_TIMES 1"));
+			Assert.True(game.Printed("Social: ReportScore LEADERBOARD_ID_SURVIVAL 0"));
 			game.Run("press Try Again", "frames 2");
 			Assert.Equal(2, game.Output.FindAll(l => l == "LoadLevel survival_1").Count);
 		}

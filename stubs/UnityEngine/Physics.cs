@@ -145,8 +145,6 @@ namespace UnityEngine
 	{
 		public ContactPoint[] contacts;
 
-		public Collider collider { get { return contacts[0].otherCollider; } }
-		public GameObject gameObject { get { return collider.gameObject; } }
 		public IEnumerator GetEnumerator() { return contacts.GetEnumerator(); }
 	}
 

@@ -83,7 +83,6 @@ namespace UnityEngine
 			File.WriteAllLines(FilePath, lines);
 		}
 
-		public static bool HasKey(string key) { return Get(key) != null; }
 		public static int GetInt(string key, int defaultValue) { string v = Get(key); return v == null ? defaultValue : int.Parse(v); }
 		public static float GetFloat(string key, float defaultValue) { string v = Get(key); return v == null ? defaultValue : float.Parse(v, System.Globalization.CultureInfo.InvariantCulture); }
 		public static string GetString(string key, string defaultValue) { return Get(key) ?? defaultValue; }
@@ -148,8 +147,6 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(3) };
 
-		public string error;
-
 		public WWW(string url)
 		{
 			Engine.Print("WWW GET " + url);
@@ -160,8 +157,7 @@ namespace UnityEngine
 			}
 			catch (Exception e)
 			{
-				error = (e.InnerException ?? e).Message;
-				Engine.Print("WWW error: " + error);
+				Engine.Print("WWW error: " + (e.InnerException ?? e).Message);
 			}
 		}
 
