@@ -30,10 +30,16 @@ public static class Scenes
 		return go;
 	}
 
-	static GameObject Box(this GameObject go, float width, float height, bool trigger = false, string tag = null, int layer = 0)
+	static GameObject At(this GameObject go, float z)
+	{
+		go.transform.localPosition = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y, z);
+		return go;
+	}
+
+	static GameObject Box(this GameObject go, float width, float height, bool trigger = false, string tag = null, int layer = 0, float depth = 2)
 	{
 		BoxCollider box = go.GetComponent<BoxCollider>() ?? go.AddComponent<BoxCollider>();
-		box.size = new Vector3(width, height, 2);
+		box.size = new Vector3(width, height, depth);
 		box.isTrigger = trigger;
 		go.layer = layer;
 		if (tag != null) go.tag = tag;
@@ -122,9 +128,8 @@ public static class Scenes
 
 	static GameObject Camera(float x, float y, float z, params Type[] components)
 	{
-		GameObject cam = Make("MainCamera", x, y, null, components).Set<Camera>(c => { });
+		GameObject cam = Make("MainCamera", x, y, null, components).At(z).Set<Camera>(c => { });
 		cam.tag = "MainCamera";
-		cam.transform.position = new Vector3(x, y, z);
 		cam.transform.LookAt(new Vector3(x, y, 0));
 		return cam;
 	}
@@ -161,7 +166,7 @@ public static class Scenes
 		LevelCamera();
 		if (wallX > 0)
 		{
-			Make("Ground", 0, -0.5f, null).Box(100, 1, false, "Environment", Environment).GetComponent<BoxCollider>().size = new Vector3(100, 1, 4);
+			Make("Ground", 0, -0.5f, null).Box(100, 1, false, "Environment", Environment, 4);
 			Make("Wall", wallX + 0.5f, 3, null).Box(1, 6, false, "Environment", Environment);
 		}
 		GameObject level = Make("Level", 0, 0, null, levelType).Set<LevelScript>(l =>
@@ -184,9 +189,7 @@ public static class Scenes
 
 	static void Player()
 	{
-		GameObject player = Make("Player", 0, 0.8f, null).Box(0.6f, 1.6f).Body();
-		player.tag = "Player";
-		player.transform.GetComponent<BoxCollider>().size = new Vector3(0.6f, 1.6f, 0.6f);
+		GameObject player = Make("Player", 0, 0.8f, null).Box(0.6f, 1.6f, false, "Player", 0, 0.6f).Body();
 		player.Set<Animation>(a =>
 		{
 			foreach (string clip in new[] { "horst_shoot", "horst_hurt", "horst_land", "horst_idle", "horst_crawl", "horst_die" }) a.AddClip(clip, 0.5f);
@@ -198,7 +201,7 @@ public static class Scenes
 			}
 		});
 		Make("spine", 0, 0, Make("hips", 0, 0, Make("root", 0, 0, Make("Horst_Armature", 0, 0, player))));
-		Make("PlayerHead", 0, 0.6f, player, typeof(PlayerHead)).GetComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.4f);
+		Make("PlayerHead", 0, 0.6f, player, typeof(PlayerHead)).Box(0.4f, 0.4f, false, null, 0, 0.4f);
 		player.Set<Player>(p => p.jumpSounds = p.hurtSounds = p.shootSounds = p.brakeSounds = p.deathSounds = p.happySounds = p.eatingSounds = p.cryingSounds = p.turnSounds = Clips());
 	}
 
@@ -210,10 +213,9 @@ public static class Scenes
 		cam.Set<FinishScreenMenu>(f => f.timeUntilDisplay = 0);
 		cam.Set<Screenshot>(s => s.folder = Path.Combine(Application.persistentDataPath, "Screenshots"));
 		Make("Newspaper", 0, 0, cam).Set<Animation>(a => { a.AddClip("NewspaperShow", 0.5f); a.AddClip("NewspaperHide", 0.5f); });
-		Make("Jumping", 0.5f, 0.1f, cam).Box(1, 1, true, null, Controls).transform.localPosition = new Vector3(-0.5f, 0.12f, 1);
-		Make("Targeting", -0.5f, 0.1f, cam).Box(1, 1, true, null, Controls).transform.localPosition = new Vector3(0.5f, 0.12f, 1);
-		Make("Braking", 0, -0.45f, cam).Box(2, 0.25f, true, null, Controls).transform.localPosition = new Vector3(0, -0.45f, 0.9f);
-		foreach (string control in new[] { "Jumping", "Targeting", "Braking" }) cam.transform.FindChild(control).GetComponent<BoxCollider>().size = new Vector3(control == "Braking" ? 2 : 1, control == "Braking" ? 0.25f : 1, 0.01f);
+		Make("Jumping", -0.5f, 0.12f, cam).At(1).Box(1, 1, true, null, Controls, 0.01f);
+		Make("Targeting", 0.5f, 0.12f, cam).At(1).Box(1, 1, true, null, Controls, 0.01f);
+		Make("Braking", 0, -0.45f, cam).At(0.9f).Box(2, 0.25f, true, null, Controls, 0.01f);
 	}
 
 	/// <summary>
@@ -247,21 +249,15 @@ public static class Scenes
 		GameObject block = Make("RetroBlock", 34, 3, null).Box(1, 1).Mesh().Set<RetroBlock>(b => { Sounds(b); b.dropObjectPrefab = Resources.Load("Pickups/Bottle") as GameObject; });
 		Make("RetroBlockHitZone", 0, -0.65f, block, typeof(RetroBlockHitZone)).Box(0.9f, 0.3f, true);
 		Make("Hitbox", 0, 0, block).Box(1.2f, 1.2f, true).Set<Hitbox>(h => h.thingObject = block);
-		GameObject target = Make("PlatformTarget", 36, 4, null);
-		Make("MovingPlatform", 36, 2, null, typeof(Renderer)).Box(2, 0.3f, false, "Environment", Environment).Body(true).Set<MovingPlatform>(m => { m.targetEmpty = target; m.waitTime = 0.5f; });
-		Make("RotatingPlatform", 38, 2, null, typeof(Renderer), typeof(RotatingPlatform));
-		Make("RotatingPlatformPingPong", 40, 2, null, typeof(Renderer), typeof(RotatingPlatformPingPong));
-		foreach (string platform in new[] { "MovingPlatform", "PlatformTarget", "RotatingPlatform", "RotatingPlatformPingPong" })
-		{
-			Vector3 p = GameObject.Find(platform).transform.position;
-			GameObject.Find(platform).transform.position = new Vector3(p.x, p.y, -3);
-		}
+		GameObject target = Make("PlatformTarget", 36, 4, null).At(-3);
+		Make("MovingPlatform", 36, 2, null, typeof(Renderer)).At(-3).Box(2, 0.3f, false, "Environment", Environment).Body(true).Set<MovingPlatform>(m => { m.targetEmpty = target; m.waitTime = 0.5f; });
+		Make("RotatingPlatform", 38, 2, null, typeof(Renderer), typeof(RotatingPlatform)).At(-3);
+		Make("RotatingPlatformPingPong", 40, 2, null, typeof(Renderer), typeof(RotatingPlatformPingPong)).At(-3);
 		SpawnPoint(41, false);
 		Pickup<PickupDirection>("Direction", 43, 0.5f);
 		Pickup<PickupSpeedup>("Speedup", -2, 0.5f).Set<PickupSpeedup>(p => p.direction = Direction.right);
-		GameObject.Find("Ground").transform.position = new Vector3(22.9f, -0.5f, 0);
-		GameObject.Find("Ground").GetComponent<BoxCollider>().size = new Vector3(54.2f, 1, 4);
-		Make("GroundBehindGap", -28.1f, -0.5f, null).Box(43.8f, 1, false, "Environment", Environment);
+		GameObject.Find("Ground").Box(54.2f, 1, false, "Environment", Environment, 4).transform.position = new Vector3(22.9f, -0.5f, 0);
+		Make("GroundBehindGap", -28.1f, -0.5f, null).Box(43.8f, 1, false, "Environment", Environment, 4);
 		Make("Killzone", -5.2f, -0.9f, null).Box(2, 1).Mesh().Set<Killzone>(k => { k.updateOffscreen = true; k.timeBetweenPlayerCollisions = 1; });
 	}
 
@@ -291,11 +287,9 @@ public static class Scenes
 	/// <summary>A mailbox behind the player's path, with a tall hitbox on it that catches letters.</summary>
 	static void Mailbox(float x)
 	{
-		GameObject mailbox = Make("Mailbox", x, 0.75f, null).Box(1, 1.5f).Mesh().Set<Rigidbody>(r => { r.isKinematic = true; r.constraints = RigidbodyConstraints.FreezePositionZ; });
-		mailbox.transform.position = new Vector3(x, 0.75f, -1.5f);
+		GameObject mailbox = Make("Mailbox", x, 0.75f, null).At(-1.5f).Box(1, 1.5f).Mesh().Set<Rigidbody>(r => { r.isKinematic = true; r.constraints = RigidbodyConstraints.FreezePositionZ; });
 		mailbox.Set<Mailbox>(Sounds);
-		GameObject hitbox = Make("Hitbox", 0, 2.25f, mailbox).Box(3, 6, true).Set<Hitbox>(h => h.thingObject = mailbox);
-		hitbox.transform.localPosition = new Vector3(0, 2.25f, 1.5f);
+		Make("Hitbox", 0, 2.25f, mailbox).At(1.5f).Box(3, 6, true).Set<Hitbox>(h => h.thingObject = mailbox);
 	}
 
 	static GameObject Chaser()
@@ -346,9 +340,6 @@ public static class Scenes
 
 	static GameObject Weapon(string name, bool gravity)
 	{
-		GameObject weapon = Make(name, 0, 0, null).Box(0.3f, 0.3f).Body(false, gravity).Mesh();
-		weapon.tag = "Weapon";
-		weapon.GetComponent<BoxCollider>().size = Vector3.one * 0.3f;
-		return weapon;
+		return Make(name, 0, 0, null).Box(0.3f, 0.3f, false, "Weapon", 0, 0.3f).Body(false, gravity).Mesh();
 	}
 }
