@@ -220,7 +220,7 @@ public static class Scenes
 
 	/// <summary>
 	/// The level things along world 1-1, in the order the player meets them on his way to +x; a
-	/// direction pickup sends him back, and a gap with the killzone lies before the finish.
+	/// direction pickup sends him back, and a gap with the killzone, then a speedup, lie before the finish.
 	/// </summary>
 	static void World11()
 	{
@@ -234,6 +234,7 @@ public static class Scenes
 		Make("Insert", 3, 1, null, typeof(Insert));
 		Pickup<PickupDepositBottle>("DepositBottle", 6, 0.5f);
 		Pickup<PickupEnergy>("Energy", 8, 0.5f);
+		Pickup<PickupDepressingNewspaper>("DepressingNewspaper", 11, 0.5f).Set<PickupDepressingNewspaper>(p => p.depressTime = 2);
 		GameObject panel = Make("Panel", 12, 3, null, typeof(PanelEffect));
 		panel.Set<PanelEffect>(p => p.paperPlane = Make("PaperPlane", 0, 0, panel, typeof(Renderer)));
 		SpawnPoint(26, true);
@@ -244,7 +245,6 @@ public static class Scenes
 		Enemy<Jumper>("Jumper", 22);
 		Make("PlayerDetector", 25, 1, null).Set<PlayerDetector>(d => d.DetectionRadius = 2);
 		Pickup<PickupWeapon>("WeaponParcel", 27, 0.5f).Set<PickupWeapon>(p => p.weapon = 2);
-		Pickup<PickupDepressingNewspaper>("DepressingNewspaper", 28.5f, 0.5f).Set<PickupDepressingNewspaper>(p => p.depressTime = 2);
 		Make("Spikes", 30, 0.25f, null).Box(1, 0.5f, true).Mesh().Set<Spikes>(Sounds);
 		GameObject block = Make("RetroBlock", 34, 3, null).Box(1, 1).Mesh().Set<RetroBlock>(b => { Sounds(b); b.dropObjectPrefab = Resources.Load("Pickups/Bottle") as GameObject; });
 		Make("RetroBlockHitZone", 0, -0.65f, block, typeof(RetroBlockHitZone)).Box(0.9f, 0.3f, true);
@@ -255,7 +255,7 @@ public static class Scenes
 		Make("RotatingPlatformPingPong", 40, 2, null, typeof(Renderer), typeof(RotatingPlatformPingPong)).At(-3);
 		SpawnPoint(41, false);
 		Pickup<PickupDirection>("Direction", 43, 0.5f);
-		Pickup<PickupSpeedup>("Speedup", -2, 0.5f).Set<PickupSpeedup>(p => p.direction = Direction.right);
+		Pickup<PickupSpeedup>("Speedup", -8, 0.5f).Set<PickupSpeedup>(p => p.direction = Direction.right);
 		GameObject.Find("Ground").Box(54.2f, 1, false, "Environment", Environment, 4).transform.position = new Vector3(22.9f, -0.5f, 0);
 		Make("GroundBehindGap", -28.1f, -0.5f, null).Box(43.8f, 1, false, "Environment", Environment, 4);
 		Make("Killzone", -5.2f, -0.9f, null).Box(2, 1).Mesh().Set<Killzone>(k => { k.updateOffscreen = true; k.timeBetweenPlayerCollisions = 1; });

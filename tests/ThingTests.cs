@@ -55,21 +55,20 @@ public class ThingTests
 			Assert.Equal(8, game.Data.Energy);
 			Assert.Equal(1, game.Data.Stats["Food eaten"]);
 			Assert.Null(GameObject.Find("DepositBottle"));
+			game.Run("frames 60");
+			Assert.Equal(1, game.Data.Stats["Depressing Newspapers read"]);
+			game.Run("frames 30");
+			Assert.True(game.Find<AudioSource>("Player_SoundPlayer_Crying").isPlaying);
+			Assert.True(Player.rigidbody.velocity.x < 1);
 			MovePlayerTo(26);
 			game.Run("frames 30");
 			Assert.Equal(2, game.Data.Weapon);
-			MovePlayerTo(28);
-			game.Run("frames 15");
-			Assert.Equal(1, game.Data.Stats["Depressing Newspapers read"]);
-			Assert.True(GameObject.Find("Newspaper").animation.IsPlaying("NewspaperShow"));
-			game.Run("frames 30");
-			Assert.True(Player.rigidbody.velocity.x < 1);
 			game.Run("frames 120");
 			MovePlayerTo(42);
 			game.Run("frames 60");
 			Assert.Equal(Direction.right, Player.Direction);
-			MovePlayerTo(0);
-			game.Run("frames 60");
+			MovePlayerTo(-6.8f);
+			game.Run("frames 45");
 			Assert.Equal(-20, Player.rigidbody.velocity.x, 1);
 		}
 	}
@@ -124,7 +123,7 @@ public class ThingTests
 	{
 		using (Game game = new Game())
 		{
-			World11(game).Run("frames 400");
+			World11(game).Run("frames 520");
 			Assert.Equal(26, GameObject.Find("Bottle").transform.position.x);
 			MovePlayerTo(25);
 			game.Run("frames 120");
