@@ -131,7 +131,6 @@ namespace UnityEngine
 		public ParticleSystem particleSystem { get { return gameObject.particleSystem; } }
 
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 
 		/// <summary>Engine components copy their settings into a clone.</summary>
 		internal virtual void CopyTo(Component clone) { }
@@ -185,7 +184,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public class SerializeField : Attribute { }
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		Transform parentTransform;
 		internal List<Transform> children = new List<Transform>();
@@ -260,8 +259,6 @@ namespace UnityEngine
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
 			rotation = relativeTo == Space.Self ? rotation * q : q * rotation;
 		}
-
-		public IEnumerator GetEnumerator() { return children.GetEnumerator(); }
 
 		internal override void CopyTo(Component clone)
 		{
