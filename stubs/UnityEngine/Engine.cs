@@ -312,17 +312,14 @@ namespace UnityEngine
 
 		/// <summary>Clones a game object with its children: engine components copy their settings, scripts get a
 		/// fresh instance with serialized fields copied, references inside the clone pointing at the clone.</summary>
-		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+		internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-			bool prefabMode = buildingPrefab;
-			buildingPrefab = false;
 			GameObject copy = CloneTree(source, map);
-			buildingPrefab = prefabMode;
 			copy.name = source.name + "(Clone)";
-			if (position.HasValue) copy.transform.position = position.Value;
-			if (rotation.HasValue) copy.transform.rotation = rotation.Value;
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
 			foreach (KeyValuePair<Object, Object> pair in map)
 			{
 				if (!(pair.Key is MonoBehaviour)) continue;
