@@ -17,6 +17,7 @@ public class GlobalGameScript : GameLogicObject
 	protected GameData gameData;
 	protected MusicPlayer musicPlayer;
 	protected MusicType currentMusic = MusicType.off;
+	protected MusicType pausedMusic = MusicType.off;
 	protected RandomSoundPlayer goodSounds;
 	protected RandomSoundPlayer badSounds;
 	protected RandomSoundPlayer neutralSounds;
@@ -169,13 +170,19 @@ public class GlobalGameScript : GameLogicObject
 		}
 	}
 	
+	/// <summary>
+	/// Silence counts as the current music while paused, so a level loaded meanwhile starts its own.
+	/// </summary>
 	public void PauseMusic()
 	{
+		pausedMusic = currentMusic;
+		currentMusic = MusicType.off;
 		musicPlayer.Pause();
 	}
 	
 	public void UnpauseMusic()
 	{
+		currentMusic = pausedMusic;
 		musicPlayer.Unpause();
 	}
 	#endregion

@@ -196,6 +196,10 @@ public class SavedGameTests
 			Assert.Equal("Sounds/Music/horstTheme", game.Music);
 			game.Run("key Escape", "frames 30");
 			Assert.Equal("Sounds/silence", game.Music);
+			game.Run("press Restart", "frames 60");
+			Assert.Equal("Sounds/Music/horstTheme", game.Music);
+			game.Run("key Escape", "frames 30");
+			Assert.Equal("Sounds/silence", game.Music);
 			game.Run("press Continue", "frames 30");
 			Assert.Equal("Sounds/Music/horstTheme", game.Music);
 		}
