@@ -287,7 +287,7 @@ public static class Scenes
 	/// <summary>A mailbox behind the player's path, with a tall hitbox on it that catches letters.</summary>
 	static void Mailbox(float x)
 	{
-		GameObject mailbox = Make("Mailbox", x, 0.75f, null).At(-1.5f).Box(1, 1.5f).Mesh().Set<Rigidbody>(r => { r.isKinematic = true; r.constraints = RigidbodyConstraints.FreezePositionZ; });
+		GameObject mailbox = Make("Mailbox", x, 0.85f, null).At(-1.5f).Box(1, 1.5f).Mesh().Set<Rigidbody>(r => { r.isKinematic = true; r.constraints = RigidbodyConstraints.FreezePositionZ; });
 		mailbox.Set<Mailbox>(Sounds);
 		Make("Hitbox", 0, 2.25f, mailbox).At(1.5f).Box(3, 6, true).Set<Hitbox>(h => h.thingObject = mailbox);
 	}

@@ -46,7 +46,6 @@ public class Mailbox : Thing
 		
 		LeaveOnomatopoeia("1 points!", 0.2f);
 		GlobalGameScript.AddPoints(1);
-		GlobalGameScript.GameData.RaiseStat("Letters delivered",1);
 		GlobalGameScript.IncrementAchievement("ACHIEVEMENT_ID_LETTERS_DELIVERED",1);
 	}
 	

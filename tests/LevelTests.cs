@@ -133,12 +133,14 @@ public class LevelKindTests
 		{
 			game.ToMainMenu().ToWorld(2).Run("frames 30", "tap Targeting", "frames 60");
 			Assert.True(game.Shows("1 of 4 delivered"));
-			game.Run("frames 30", "tap Targeting", "frames 60", "tap Targeting", "frames 60");
+			game.Run("frames 30", "tap Targeting", "frames 60", "tap Targeting", "frames 20");
 			Assert.True(game.Shows("3 of 4 delivered"));
-			game.Run("frames 120");
+			Assert.True(GameObject.Find("Mailbox").transform.position.y > 1.5f);
+			game.Run("frames 160");
 			Assert.Equal(1, game.Data.Stats["Mailboxes destroyed"]);
 			game.Run("tap Targeting", "frames 200");
 			Assert.True(game.Shows("Yeah! You've beaten"));
+			Assert.Equal(4, game.Data.Stats["Letters delivered"]);
 		}
 	}
 
