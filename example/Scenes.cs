@@ -302,11 +302,12 @@ public static class Scenes
 		});
 	}
 
-	/// <summary>A survival tile: ground 5 wide whose top is 2.2 above the tile's origin.</summary>
+	/// <summary>A survival tile: ground 5 wide whose top is 2.2 above the tile's origin, with a deposit bottle on it.</summary>
 	static GameObject Tile()
 	{
 		GameObject tile = Make("Tile", 0, 0, null).Box(5, 2.8f, false, "Environment", Environment);
 		tile.GetComponent<BoxCollider>().center = new Vector3(0, 0.8f, 0);
+		Pickup<PickupDepositBottle>("Bottle", 0, 2.6f).transform.parent = tile.transform;
 		return tile;
 	}
 
@@ -315,7 +316,7 @@ public static class Scenes
 		string[] effects = { "GlowGood", "GlowBad", "SparklyGood", "SparklyBad", "SplatterSmall", "PaperPieces", "ParcelPieces", "GlassPieces", "MailboxPieces", "Smoke", "SidewalkParts", "RetroBlockParts", "TurnVortexHorst" };
 		foreach (string effect in effects)
 		{
-			Engine.Prefab("Effects/" + effect, () => Make(effect, 0, 0, null, typeof(ParticleEffect)));
+			Engine.Prefab("Effects/" + effect, () => effect.StartsWith("Glow") ? Make(effect, 0, 0, null) : Make(effect, 0, 0, null, typeof(ParticleEffect)));
 		}
 		Engine.Prefab("Effects/Splatter1", () =>
 		{

@@ -204,7 +204,8 @@ public class LevelKindTests
 			Assert.True(game.Shows("You fell into the bottomless abyss that is your life."));
 			Assert.Equal(1, game.Data.TimesDiedInSurvivalMode);
 			Assert.True(game.Printed("Social: IncrementAchievement ACHIEVEMENT_ID_DIED_50_TIMES 1"));
-			Assert.True(game.Printed("Social: ReportScore LEADERBOARD_ID_SURVIVAL 0"));
+			Assert.True(level.Points > 0 && game.Shows("You scored: " + level.Points + " points"));
+			Assert.True(game.Printed("Social: ReportScore LEADERBOARD_ID_SURVIVAL " + level.Points));
 			game.Run("press Try Again", "frames 2");
 			Assert.Equal(2, game.Output.FindAll(l => l == "LoadLevel survival_1").Count);
 		}

@@ -192,6 +192,7 @@ public class ThingTests
 			Assert.NotNull(sparkles);
 			game.Run("frames 300");
 			Assert.True(sparkles == null);
+			Assert.NotNull(GameObject.Find("Speedup").transform.FindChild("GlowGood(Clone)"));
 			MovePlayerTo(25);
 			game.Run("frames 5");
 			Assert.True(GameObject.Find("PlayerDetector").GetComponent<PlayerDetector>().IsStaying);
