@@ -105,7 +105,7 @@ public class DisplayTutorial : UltraGUI
 
                 // The background shakes vertically by up to ±1% of screen height.
                 Rect actualTextRect = new Rect(textRect.x, textRect.y + Mathf.RoundToInt(randYPos * Screen.height * 0.02f) , textRect.width, textRect.height);
-                GUI.DrawTextureWithTexCoords(actualTextRect, textRectBG, new Rect(randXPos, 0, width + randXPos, 1));
+                GUI.DrawTextureWithTexCoords(actualTextRect, textRectBG, new Rect(randXPos, 0, width, 1));
                 // The text uses the unshaken textRect, so only the background jitters.
                 DrawTextWithShadow(textRect, tutorialText);
             }

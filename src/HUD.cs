@@ -137,7 +137,7 @@ public class HUD : UltraGUI
 		
 		// The ready texture is cropped to the same fraction as the fill height so it is not
 		// squashed.
-		Rect texRect = new Rect(0, 0, 1, percentage);
+		Rect texRect = new Rect(0, 0, 1, Mathf.Min(1, percentage));
 		
 		GUI.DrawTextureWithTexCoords(new Rect(x, fillY, width, fillHeight), texReady, texRect);
 	}

@@ -455,7 +455,7 @@ public class LevelScript : GameLogicObject {
     public void Unpause()
     {
         paused = false;
-        Time.timeScale = 1f;
+        Time.timeScale = timeScale;
         hud.Paused = false;
         pauseMenu.Visible = false;
         
@@ -527,7 +527,7 @@ public class LevelScript : GameLogicObject {
         
         yield return new WaitForSeconds(0.8f * Time.timeScale);
         
-        Time.timeScale = 1f;
+        Time.timeScale = timeScale;
         
         Destroy(turnVortex);
     }

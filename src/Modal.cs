@@ -38,12 +38,12 @@ public class Modal : Menu
 	
 	public void Show(string text)
 	{
+		// The old time scale is saved so Hide can restore it; a second Show while open keeps it.
+		if(!Showing)
+			timeScaleBefore = Time.timeScale;
 		Visible = true;
 		modalText = text;
 		
-		timeScaleBefore = Time.timeScale;
-		// The old time scale is saved so Hide can restore it; calling Show twice would save the
-		// already slowed value.
 		Time.timeScale = minTimeScale;
 	}
 	

@@ -25,7 +25,7 @@ public class MusicPlayer : MonoBehaviour
 	/// When no clip is given, silence plays, so the swap and fade behave the same as for a real
 	/// clip.
 	/// </summary>
-	protected AudioClip silence = Resources.Load("Sounds/silence") as AudioClip;
+	protected AudioClip silence;
 	protected AudioSource currentAudioSource;
 	protected AudioSource previousAudioSource;
 	
@@ -33,6 +33,7 @@ public class MusicPlayer : MonoBehaviour
 	
 	protected void Awake()
 	{
+		silence = Resources.Load("Sounds/silence") as AudioClip;
 		currentAudioSource = gameObject.AddComponent<AudioSource>();
 		previousAudioSource = gameObject.AddComponent<AudioSource>();
 		currentAudioSource.volume = previousAudioSource.volume = volume;

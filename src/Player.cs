@@ -184,9 +184,9 @@ public class Player : GameLogicObject {
   /// Determines the weapons shoot-speed (based on the current player-speed and the speed-upgrade level)
   /// </summary>
   public float ShootSpeed {
-    // Uses the larger of top speed and current x velocity, so running faster throws further; the
+    // Uses the larger of top speed and current x speed, so running faster throws further; the
     // result is then scaled by the weapon's own speed in ShootAt.
-    get { return Mathf.Abs(Mathf.Max(this.TopSpeed, this.rigidbody.velocity.x)) + 4.5f + GlobalGameScript.GameData.TopSpeed * 1.5f; }
+    get { return Mathf.Max(this.TopSpeed, Mathf.Abs(this.rigidbody.velocity.x)) + 4.5f + GlobalGameScript.GameData.TopSpeed * 1.5f; }
   }
 
   /// <summary>
@@ -339,7 +339,7 @@ public class Player : GameLogicObject {
       // state instead of free-running.
       animation["horst_shoot"].time = timeSinceLastShot;
       // Speed is set so the shoot clip takes exactly one shot interval.
-      animation["horst_shoot"].speed = ShootFrequency/animation["horst_shoot"].length;
+      animation["horst_shoot"].speed = animation["horst_shoot"].length/ShootFrequency;
     } else if(timeSinceLastHurt <= animation["horst_hurt"].length){
       animationWeights["horst_hurt"] = 1f;
       animation["horst_hurt"].time = timeSinceLastHurt;
@@ -782,9 +782,8 @@ public class Player : GameLogicObject {
   public IEnumerator Hurt(int damage) {
     if (!invincible && !dead) { // no hurt if already invincible
       GlobalGameScript.GameData.Energy -= damage;
-      // Restores the earlier walking state afterwards; invincibility lasts another 0.1 s after he
-      // may walk again.
-      bool tempIsAllowedToWalk = isAllowedToWalk;
+      // Afterwards he may walk again if he still wants to, as after StopWalking; invincibility
+      // lasts another 0.1 s after that.
       isAllowedToWalk = false;
       invincible = true;
       
@@ -797,7 +796,7 @@ public class Player : GameLogicObject {
       LeaveOnomatopoeia("Pain!", 0.2f);
       yield return new WaitForSeconds(invincibleTime-0.1f);
 
-      isAllowedToWalk = tempIsAllowedToWalk;
+      isAllowedToWalk = walking;
       yield return new WaitForSeconds(0.1f);
       invincible = false;
     }

@@ -43,16 +43,15 @@ public class Startup : Menu {
 	protected override void DrawMenu()
 	{
 		fullScreen = new Rect(0, 0, Screen.width, Screen.height);
-		GUI.DrawTexture(fullScreen, backgroundTex, ScaleMode.ScaleAndCrop);
-		GUI.DrawTexture(fullScreen, darkenTex, ScaleMode.ScaleAndCrop);
 		
-		// Textures load lazily on the first draw. The draws above that run before it use null
-		// textures that time.
+		// Textures load lazily on the first draw, before they are drawn.
 		if (backgroundTex == null || darkenTex == null)
 		{
 			backgroundTex = Resources.Load("Textures/spiral") as Texture;
 			darkenTex = Resources.Load("Textures/GUI/darken") as Texture;
 		}
+		GUI.DrawTexture(fullScreen, backgroundTex, ScaleMode.ScaleAndCrop);
+		GUI.DrawTexture(fullScreen, darkenTex, ScaleMode.ScaleAndCrop);
 		
 		FontSize = Mathf.RoundToInt(Screen.width * 0.057f);
 		padding = Mathf.RoundToInt(Screen.width * 0.05f);
@@ -76,7 +75,7 @@ public class Startup : Menu {
 		int w = Screen.width - padding * 2;
 		// The question fills the top 60% of the screen, and the buttons fill the rest.
 		int h = Mathf.RoundToInt(Screen.height * 0.6f) - padding * 2;
-		DrawTextWithShadow(new Rect(x, y, w, h), "Do you want to sign in\nwith \"the Google\"" +
+		DrawTextWithShadow(new Rect(x, y, w, h), "Do you want to sign in\nwith \"the Google\" " +
 			"to earn\nAchievements and keep\ntrack of your highscores?");
 		
 		// Big buttons

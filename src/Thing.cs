@@ -152,8 +152,8 @@ public abstract class Thing : GameLogicObject
 	{
 		if(IsVisible || updateOffscreen)
 		{
-			// Both flags must be on for either kind of contact to be handled.
-			if(registerEnvironmentCollisions && registerPlayerCollisions)
+			// Either flag lets its own kind of contact be handled.
+			if(registerEnvironmentCollisions || registerPlayerCollisions)
 			{
 				if(other.tag == "Environment" && envCollisionOK)
 				{
@@ -190,7 +190,7 @@ public abstract class Thing : GameLogicObject
 	{
 		if(IsVisible || updateOffscreen)
 		{
-			if(registerEnvironmentCollisions && registerPlayerCollisions)
+			if(registerEnvironmentCollisions || registerPlayerCollisions)
 			{
 				// All contacts are scanned, but once a timer resets, the cooldown blocks further
 				// contacts of that kind in this call unless the interval is zero or less.

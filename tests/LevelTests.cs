@@ -28,6 +28,10 @@ public class LevelTests
 			Assert.True(Player.rigidbody.velocity.x < 0.3f);
 			game.Run("frames 500");
 			Assert.Equal(Direction.right, Player.Direction);
+			game.Run("hold Braking 10", "frames 12");
+			Player.StartCoroutine("Hurt", 1);
+			game.Run("frames 60");
+			Assert.True(Player.IsAllowedToWalk);
 		}
 	}
 

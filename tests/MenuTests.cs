@@ -96,7 +96,9 @@ public class MainMenuTests
 		{
 			game.ToMainMenu().Tap("Home_Survival");
 			Assert.True(game.Shows("beat World 1-2"));
-			game.Run("press OK", "frames 70");
+			Object.FindObjectOfType<MainMenu>().GetComponent<Modal>().Show("A second message");
+			game.Run("frames 30", "press OK", "frames 70");
+			Assert.Equal(1, Time.timeScale);
 			Assert.False(game.Shows("beat World 1-2"));
 			game.Data.RaiseStageTo(3);
 			game.Tap("Home_Survival");

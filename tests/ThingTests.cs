@@ -24,6 +24,7 @@ public class ThingTests
 		using (Game game = new Game())
 		{
 			World11(game);
+			GameObject.Find("Enemy").GetComponent<Enemy>().registerEnvironmentCollisions = false;
 			float enemyX = GameObject.Find("Enemy").transform.position.x;
 			game.Run("frames 240");
 			Assert.True(GameObject.Find("Enemy").transform.position.x < enemyX - 1);
@@ -50,7 +51,9 @@ public class ThingTests
 	{
 		using (Game game = new Game())
 		{
-			World11(game).Run("frames 270");
+			World11(game);
+			GameObject.Find("DepositBottle").GetComponent<Pickup>().registerEnvironmentCollisions = false;
+			game.Run("frames 270");
 			Assert.True(game.Shows("1 points"));
 			Assert.Equal(8, game.Data.Energy);
 			Assert.Equal(1, game.Data.Stats["Food eaten"]);
