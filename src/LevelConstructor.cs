@@ -201,7 +201,7 @@ public class LevelConstructor : GameLogicObject
                 // Height moves by a multiple of a quarter step from -1 to +1 times the difference
                 // and never falls below the bottom level.
                 lastTileY += yHeightDifference * (Random.Range(-4,5) * 0.25f);
-                lastTileY = Mathf.Max((float)yStartBottom, lastTileY);
+                lastTileY = Mathf.Max(yStartBottom, lastTileY);
             }
         
             // A queued object replaces one random tile and is used once.

@@ -21,9 +21,8 @@ public class LevelScriptDelivery : LevelScript
 	{
 		get
 		{
-			// Both operands are cast so the ratio is fractional, e.g. 3 of 10 gives 0.3 rather
-			// than 0.
-			return (float)delivered / (float)deliveryGoal;
+			// The cast makes the ratio fractional, e.g. 3 of 10 gives 0.3 rather than 0.
+			return (float)delivered / deliveryGoal;
 		}
 	}
 	

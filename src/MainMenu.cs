@@ -33,7 +33,7 @@ public class MainMenu : Menu
 	{
 		base.Start();
 		
-		menuCamera = (MenuCamera)camera.GetComponent<MenuCamera>();
+		menuCamera = camera.GetComponent<MenuCamera>();
 		menuCamera.FocusGameObject = GameObject.Find("Focus_Home");
 		
 		menuCamera.SmoothLookAtTimeX = menuCamera.SmoothLookAtTimeY = menuCamera.SmoothLookAtTimeZ = 1f;
@@ -46,8 +46,8 @@ public class MainMenu : Menu
 		
 		Time.timeScale = 1f;
 		
-		modalOK = gameObject.AddComponent<Modal>() as Modal;
-		modalLoginSocial = gameObject.AddComponent<Modal>() as Modal;
+		modalOK = gameObject.AddComponent<Modal>();
+		modalLoginSocial = gameObject.AddComponent<Modal>();
 		modalLoginSocial.yesCallback = delegate ()
 			{
 				GlobalGameScript.GameData.IsSocialUser = true;

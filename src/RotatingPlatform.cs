@@ -67,6 +67,6 @@ public class RotatingPlatform : GameLogicObject {
 	{
 		// Each step adds 360×turns×dt/duration degrees, so after duration seconds about turns full
 		// rotations are done.
-		transform.Rotate(axis * ( Time.fixedDeltaTime / duration ) * 360f * (float)turns);
+		transform.Rotate(axis * ( Time.fixedDeltaTime / duration ) * 360f * turns);
 	}
 }
