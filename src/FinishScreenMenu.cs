@@ -58,7 +58,7 @@ public class FinishScreenMenu : IngameMenu
         int x = xPadding;
         int y = yPadding;
 
-        int width = Screen.width - xPadding * 2; ;
+        int width = Screen.width - xPadding * 2;
         int height = Mathf.RoundToInt(Screen.height * 0.5f);
 
 

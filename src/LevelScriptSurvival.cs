@@ -33,16 +33,16 @@ public class LevelScriptSurvival : LevelScript
 	
 	protected void Start()
 	{
-		GameObject tmp = new GameObject();
-		tmp.name = "LevelConstructor";
+		levelConstObject = new GameObject();
+		levelConstObject.name = "LevelConstructor";
 		
-		levelConstScript = tmp.AddComponent<LevelConstructor>();
+		levelConstScript = levelConstObject.AddComponent<LevelConstructor>();
 		
 		// Player and constructor both start at the origin, so YStartBottom below is derived from a
 		// y of 0.
-		this.PlayerObject.transform.position = tmp.transform.position = new Vector3(0,0,0);
+		this.PlayerObject.transform.position = levelConstObject.transform.position = new Vector3(0,0,0);
 		
-		Debug.Log(tmp);
+		Debug.Log(levelConstObject);
 		Debug.Log(levelConstScript);
 		
 		levelConstScript.XSpace = tileWidth;
@@ -86,7 +86,7 @@ public class LevelScriptSurvival : LevelScript
 		
 			// Falling ten units below the starting ground counts as death, e.g. below -13 when the
 			// bottom is -3.
-			if(this.PlayerObject.transform.position.y < levelConstScript.YStartBottom - (10))
+			if(this.PlayerObject.transform.position.y < levelConstScript.YStartBottom - 10)
 				this.PlayerScript.Die("You fell into the bottomless abyss that is your life.");
 			
 			HandleDifficulty();

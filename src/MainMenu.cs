@@ -300,7 +300,6 @@ public class MainMenu : Menu
 		// edge.
 		int y = Mathf.RoundToInt(Screen.height - statsRolltime * Screen.height*0.08f);
 		int lineHeight = Mathf.RoundToInt(Screen.height*0.12f);
-		int rollPos = 0;
 		List<string> list = new List<string>();
 		list.Add("Experience Points (XP): "+ GlobalGameScript.GameData.XP);
 		list.Add("Level: "+ GlobalGameScript.GameData.Level);
@@ -322,8 +321,6 @@ public class MainMenu : Menu
 			y += lineHeight;
 			
 			DrawTextWithShadow(new Rect(0, y, Screen.width, lineHeight), s);
-			
-			rollPos++;
 		}
 	}
 	

@@ -79,8 +79,7 @@ public class RollingEnemy : Thing {
 			}
 			else
 			{
-				int direction = -(int)PlayerScript.Direction;
-				newDirection = (Direction)direction;
+				newDirection = (Direction)(-(int)PlayerScript.Direction);
 			}
 			
 			// Set speed

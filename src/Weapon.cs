@@ -8,11 +8,6 @@ public abstract class Weapon : Thing
     //Moves our weapon horizontally.
 	public float speed = 3f;
 
-    protected Weapon()
-        : base()
-    {
-    }
-
 	protected override void OnBecameInvisible()
 	{
 		base.OnBecameInvisible();
