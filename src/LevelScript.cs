@@ -230,14 +230,14 @@ public class LevelScript : GameLogicObject {
             resources.Add(Resources.Load(resource) as GameObject);
         }
         // Each distinct spawn-point prefab is queued for preloading once.
-        resources.AddRange(GetSpawningObjectsNames());
+        resources.AddRange(GetSpawningObjects());
         GlobalGameScript.ShowLoadingScreen();
         
         levelUpSound = gameObject.AddComponent<AudioSource>();
         levelUpSound.clip = Resources.Load("Sounds/level_up_jingle") as AudioClip;
     }
     
-    protected List<GameObject> GetSpawningObjectsNames()
+    protected List<GameObject> GetSpawningObjects()
     {
         List<GameObject> spawns = new List<GameObject>();
         

@@ -100,7 +100,7 @@ public abstract class UltraGUI : GameLogicObject
 			// Cycles through tiles 1 to 4. Each call advances one step, so the buttons drawn in
 			// one frame show successive tiles.
 			lastDrawnLetter++;
-			if(lastDrawnLetter > 4)
+			if(lastDrawnLetter > numberOfLetterTextures)
 				lastDrawnLetter = 1;
 			
 			Texture returnMe = texLetter1;
